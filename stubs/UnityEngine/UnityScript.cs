@@ -1,0 +1,17 @@
+// Stands in for the Unity engine's UnityScript runtime: the Array that HighScoresScript keeps scores in.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityScript.Lang
+{
+	public class Array : IEnumerable
+	{
+		List<object> items = new List<object> ();
+
+		public int length => items.Count;
+		public object this [int index] => items [index];
+		public void Add (object value) => items.Add (value);
+		public void Sort () => items.Sort ();
+		public IEnumerator GetEnumerator () => items.GetEnumerator ();
+	}
+}
