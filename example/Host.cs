@@ -101,8 +101,9 @@ public static class Host
 
 	public static void Do (string line)
 	{
-		var words = line.Trim ().Split (' ');
-		var rest = line.Trim ().Substring (words [0].Length).Trim ();
+		line = line.Trim ();
+		var words = line.Split (' ');
+		var rest = line.Substring (words [0].Length).Trim ();
 		switch (words [0]) {
 		case "type":
 			GUI.typed = rest;

@@ -400,8 +400,9 @@ namespace UnityEngine
 			Each ("OnGUI");
 			GUI.clicked = GUI.typed = null;
 			Input.released.Clear ();
+			var camera = Camera.main;
 			foreach (var g in objects.Where (g => g.renderer != null).ToArray ()) {
-				var s = Camera.main.WorldToScreenPoint (g.transform.position);
+				var s = camera.WorldToScreenPoint (g.transform.position);
 				bool visible = s.x >= 0 && s.x <= Screen.width && s.y >= 0 && s.y <= Screen.height;
 				if (g.renderer.isVisible && !visible)
 					Send (g, "OnBecameInvisible");
