@@ -39,13 +39,16 @@ public class BulletController : MonoBehaviour
 				// Assumes every collider in range has a rigidbody; the tag check goes through it.
 				if (hitColliders[i].rigidbody.gameObject.tag == "enemy" || hitColliders[i].rigidbody.gameObject.tag == "senemy") {
 				
+					// A kinematic body ignores forces, so it is released before the push.
+					hitColliders [i].rigidbody.isKinematic = false;
 					hitColliders [i].rigidbody.AddRelativeForce (Vector3.up * 30, ForceMode.Impulse);
 					if (hitColliders[i].rigidbody.gameObject.tag == "enemy") {
 						// Each plain enemy caught in the blast adds 2 points and counts toward the
 						// level goal.
 						EnemyGenerator.score += 2;
-						hitColliders [i].rigidbody.isKinematic = false;
 						hitColliders [i].rigidbody.useGravity = true;
+						// Retagging stops a later blast from scoring the same enemy again.
+						hitColliders [i].gameObject.tag = "enemyhit";
 						print (hitColliders [i].renderer.material.name);
 						if (hitColliders [i].renderer.material.name.ToString ().Contains ("EnemyLMaterial")) {
 							print ("Left Enemy");
@@ -75,7 +78,6 @@ public class BulletController : MonoBehaviour
 			
 					} else if (hitColliders [i].rigidbody.gameObject.tag == "senemy") {
 						EnemyGenerator.score += 5;
-						hitColliders [i].rigidbody.isKinematic = false;
 						hitColliders [i].rigidbody.useGravity = true;
 						int z = 10;
 					    Vector3 temp = hitColliders[i].transform.position;

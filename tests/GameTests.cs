@@ -133,12 +133,23 @@ public class GameTests
 		Assert.Equal (2, EnemyGenerator.hitEnemies);
 		Assert.Empty (Tagged ("bullet"));
 		Assert.Equal ("senemyhit", special.tag);
+		Assert.True (near.rigidbody.velocity.y > 0 && special.rigidbody.velocity.y > 0);
 		Assert.Equal ("EnemyLHitMaterial", near.renderer.material.name);
 		Assert.Equal ("EnemyLMaterial", far.renderer.material.name);
 		var touched = Spawn (generator.enemyLPrefab, -10, 5);
 		Spawn (Find<SEnemyGenerator> ().enemyPrefab, -10.5f, 5);
 		Host.Do ("wait 0");
 		Assert.DoesNotContain (touched, Application.objects);
+		// Two blasts at once score a plain enemy that both reach only once.
+		var bullet = Find<CannonShootingController> ().bullet;
+		Spawn (generator.enemyLPrefab, -9, -3);
+		foreach (float x in new [] { -12f, -6f }) {
+			Spawn (Find<SEnemyGenerator> ().enemyPrefab, x, -3);
+			Spawn (bullet, x, -3);
+		}
+		score = EnemyGenerator.score;
+		Host.Do ("wait 0");
+		Assert.Equal (score + 12, EnemyGenerator.score);
 	}
 
 	[Fact]
