@@ -26,15 +26,14 @@ public class BulletController : MonoBehaviour
 	{
 		
 		// Blast radius; the cast truncates 5.5 to a 5-unit sphere.
-		float bs = 5.5f;
+		float blastSize = 5.5f;
 
 		// Only a hit on an "senemy" sets off an area blast; other contacts do nothing here.
 		if (collision.gameObject.tag == "senemy") {
-			Collider[] hitColliders=null;
-			int myDamage = (int)(bs);
-			hitColliders = Physics.OverlapSphere (rigidbody.position, myDamage);
+			int blastRadius = (int)blastSize;
+			Collider[] hitColliders = Physics.OverlapSphere (rigidbody.position, blastRadius);
 			// Turns off this bullet's own collider so it cannot trigger a second blast.
-			collider.rigidbody.gameObject.collider.enabled = false;
+			collider.enabled = false;
 			for (int i = 0; i < hitColliders.Length; i++) {
 				// Assumes every collider in range has a rigidbody; the tag check goes through it.
 				if (hitColliders[i].rigidbody.gameObject.tag == "enemy" || hitColliders[i].rigidbody.gameObject.tag == "senemy") {
@@ -50,14 +49,13 @@ public class BulletController : MonoBehaviour
 						// Retagging stops a later blast from scoring the same enemy again.
 						hitColliders [i].gameObject.tag = "enemyhit";
 						print (hitColliders [i].renderer.material.name);
-						if (hitColliders [i].renderer.material.name.ToString ().Contains ("EnemyLMaterial")) {
+						if (hitColliders [i].renderer.material.name.Contains ("EnemyLMaterial")) {
 							print ("Left Enemy");
 							
 							// Pushing hit enemies back to z = 7 (left) or z = 10 (right) takes
 							// them off the live z = 5 plane.
-							int z = 7;
 						    Vector3 temp = hitColliders[i].transform.position;
-							temp.z = z;
+							temp.z = 7;
 							hitColliders[i].transform.position = temp;
 							// Which hit material is used depends on materials[0..2]; the array
 							// needs at least three entries.
@@ -67,9 +65,8 @@ public class BulletController : MonoBehaviour
 						} else if (hitColliders [i].renderer.material.ToString ().Contains ("EnemyRMaterial")) {
 							print ("Right Enemy");
 							
-							int z = 10;
 						    Vector3 temp = hitColliders[i].transform.position;
-							temp.z = z;
+							temp.z = 10;
 							hitColliders[i].transform.position = temp;
 							hitColliders[i].renderer.material = materials[1];
 							EnemyGenerator.hitEnemies++;
@@ -79,9 +76,8 @@ public class BulletController : MonoBehaviour
 					} else if (hitColliders [i].rigidbody.gameObject.tag == "senemy") {
 						EnemyGenerator.score += 5;
 						hitColliders [i].rigidbody.useGravity = true;
-						int z = 10;
 					    Vector3 temp = hitColliders[i].transform.position;
-						temp.z = z;
+						temp.z = 10;
 						hitColliders[i].transform.position = temp;
 						hitColliders[i].renderer.material = materials[2];
 						EnemyGenerator.hitEnemies++;

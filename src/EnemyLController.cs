@@ -63,9 +63,8 @@ public class EnemyLController : MonoBehaviour
 			rigidbody.isKinematic = false;
 			rigidbody.useGravity = true;
 			// Moving to z = 7 takes the falling enemy off the z = 5 plane.
-			int z = 7;
 			Vector3 temp = transform.position;
-			temp.z = z;
+			temp.z = 7;
 			transform.position = temp;
 			// Retagging keeps a later bullet from matching as "bullet" on "enemy" logic; right
 			// enemies react to this tag.

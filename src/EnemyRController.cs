@@ -61,9 +61,8 @@ public class EnemyRController : MonoBehaviour
 			rigidbody.isKinematic = false;
 			rigidbody.useGravity = true;
 			// Right enemies go back to z = 10, apart from left ones at z = 7.
-			int z = 10;
 			Vector3 temp = transform.position;
-			temp.z = z;
+			temp.z = 10;
 			transform.position = temp;
 			// Left enemies react to this tag by switching to fire material.
 			gameObject.tag = "renemyhit";
