@@ -25,9 +25,8 @@ public class CannonShootingController : MonoBehaviour
 			// Holding space charges by 1 per second, starting from 2.
 			amountOfForce = amountOfForce + Time.deltaTime;
 		} else if (Input.GetKeyUp ("space")) {
-			Rigidbody bulletclone = null;
 			// Fires on release; force is charge x 500, so a 1-second hold gives 3 x 500 = 1500.
-			bulletclone = (Rigidbody)Instantiate (bullet, transform.position, transform.rotation);
+			Rigidbody bulletclone = (Rigidbody)Instantiate (bullet, transform.position, transform.rotation);
 			bulletclone.AddRelativeForce (Vector3.up * amountOfForce * 500);
 
 

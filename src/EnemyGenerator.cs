@@ -89,7 +89,7 @@ public class EnemyGenerator : MonoBehaviour
 	{
 		// Reaching the goal moves levels 1 to 2 to 3; after level 3 the score is saved and the
 		// menu loads.
-		if (hitEnemies == maxEnemies || hitEnemies > maxEnemies) {
+		if (hitEnemies >= maxEnemies) {
 			if (Application.loadedLevel == 1) {
 				Application.LoadLevel (2);
 			}
@@ -104,7 +104,7 @@ public class EnemyGenerator : MonoBehaviour
 
 
 		}
-		totalTime = totalTime - Time.deltaTime * 1;
+		totalTime = totalTime - Time.deltaTime;
 		// Truncated to whole seconds for display.
 		timer = (int)totalTime;
 		// Running out of time ends the run at any level, saves the score and returns to the menu.
@@ -126,20 +126,18 @@ public class EnemyGenerator : MonoBehaviour
 		
 		String name = MainMenuScript.playerName;
 		
-		playerPrefsX dataHolder = null;
-
 		List<String> players = new List<String>();
 		
 		List<int> scores = new List<int>();
 		
 		
-		dataHolder = ((GameObject.FindGameObjectWithTag("score")).GetComponent(typeof(playerPrefsX)) as playerPrefsX);
+		playerPrefsX dataHolder = GameObject.FindGameObjectWithTag("score").GetComponent(typeof(playerPrefsX)) as playerPrefsX;
 		
 		scores.Add(score);
 		
 		// Only the last stored value counts as the previous best; no entry leaves it at 0.
-		foreach (int var in playerPrefsX.GetIntArray(name))
-			existingScore = var;
+		foreach (int savedScore in playerPrefsX.GetIntArray(name))
+			existingScore = savedScore;
 
 
 

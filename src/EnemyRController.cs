@@ -38,8 +38,7 @@ public class EnemyRController : MonoBehaviour
 			Destroy (this.gameObject);
 		}
 		
-		float amountToMoveHDis; 
-		amountToMoveHDis = amountToMoveH * Time.deltaTime;
+		float amountToMoveHDis = amountToMoveH * Time.deltaTime;
 		transform.Translate (Vector3.right * amountToMoveHDis);
 
 		// Below 170 pixels under mid-screen the enemy switches to its fire material.

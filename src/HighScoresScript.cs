@@ -17,11 +17,9 @@ public class HighScoresScript : MonoBehaviour
 
 	public virtual void OnGUI ()
 	{
-		float xpos;
-		float ypos;
 		// Screen position of the world origin anchors the table layout.
-		xpos = Camera.main.WorldToScreenPoint (new Vector3 (0, 0, 0)).x;
-		ypos = Camera.main.WorldToScreenPoint (new Vector3 (0, 0, 0)).y;
+		float xpos = Camera.main.WorldToScreenPoint (new Vector3 (0, 0, 0)).x;
+		float ypos = Camera.main.WorldToScreenPoint (new Vector3 (0, 0, 0)).y;
 
 		
 		GUI.skin = theme;
@@ -29,8 +27,7 @@ public class HighScoresScript : MonoBehaviour
 		GUI.Label (new Rect (xpos - 50, ypos - 150, 250, 25), "High Scores", "Title");
 
 		
-		float num;
-		num = 100;
+		float num = 100;
 		
 		if (scores.length > 0) {
 
@@ -61,9 +58,7 @@ public class HighScoresScript : MonoBehaviour
 	public virtual void Start ()
 	{
 
-		playerPrefsX dataHolder = null;
-
-		dataHolder = ((GameObject.FindGameObjectWithTag("score")).GetComponent(typeof(playerPrefsX)) as playerPrefsX);
+		playerPrefsX dataHolder = GameObject.FindGameObjectWithTag("score").GetComponent(typeof(playerPrefsX)) as playerPrefsX;
 		
 		foreach (string playerName in playerPrefsX.GetStringArray("players")){
 
@@ -93,7 +88,7 @@ public class HighScoresScript : MonoBehaviour
 
 					
 					// Each name is added once, at the position of the first score it matches.
-					if ((score.Equals(myscore)) && (!(allPlayers.ContainsValue(playerName)))){
+					if (score.Equals(myscore) && !allPlayers.ContainsValue(playerName)){
 
 						allPlayers.Add(myCounter, playerName);
 

@@ -19,10 +19,8 @@ public class MainMenuScript : MonoBehaviour
 	public virtual void OnGUI ()
 	{
 
-		float xpos;
-		float ypos;
-		xpos = Camera.main.WorldToScreenPoint (new Vector3 (0, 0, 0)).x;
-		ypos = Camera.main.WorldToScreenPoint (new Vector3 (0, 0, 0)).y;
+		float xpos = Camera.main.WorldToScreenPoint (new Vector3 (0, 0, 0)).x;
+		float ypos = Camera.main.WorldToScreenPoint (new Vector3 (0, 0, 0)).y;
 
 		
 		GUI.skin = theme;

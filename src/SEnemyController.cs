@@ -34,8 +34,7 @@ public class SEnemyController : MonoBehaviour
 			Destroy(this.gameObject);
 		}
 
-		float amountToMoveHDis; 
-		amountToMoveHDis = amountToMoveH * Time.deltaTime;
+		float amountToMoveHDis = amountToMoveH * Time.deltaTime;
 		transform.Translate (Vector3.left * amountToMoveHDis);
 		
 	}
