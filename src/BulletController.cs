@@ -6,10 +6,6 @@ public class BulletController : MonoBehaviour
 {
 	public Material[] materials;
 
-	public BulletController ()
-	{
-	}
-
 	public virtual void Start ()
 	{
 	}

@@ -5,10 +5,6 @@ using UnityEngine;
 public class CannonBarrelController : MonoBehaviour
 {
 
-	public CannonBarrelController ()
-	{
-	}
-
 	public virtual void Start ()
 	{
 	}

@@ -4,10 +4,6 @@ using UnityEngine;
 [Serializable]
 public class CannonController : MonoBehaviour
 {
-	public CannonController ()
-	{
-	}
-
 	public virtual void Start ()
 	{
 	}

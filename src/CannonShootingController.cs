@@ -7,10 +7,6 @@ public class CannonShootingController : MonoBehaviour
 	public Rigidbody bullet;
 	private float amountOfForce;
 
-	public CannonShootingController ()
-	{
-	}
-
 	public virtual void Start ()
 	{
 		amountOfForce = 2.0f;

@@ -30,10 +30,6 @@ public class EnemyGenerator : MonoBehaviour
 	public float totalTime;
 	public int totalEnemies;
 
-	public EnemyGenerator ()
-	{
-	}
-
 	public virtual void Start ()
 	{
 		// Calls the function repeatedly, according to the delay variable!

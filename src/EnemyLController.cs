@@ -13,10 +13,6 @@ public class EnemyLController : MonoBehaviour
 
 	public Material fireMaterial;
 
-	public EnemyLController ()
-	{
-	}
-
 	public virtual void Start ()
 	{
 		if (Application.loadedLevel == 1) {

@@ -13,10 +13,6 @@ public class EnemyRController : MonoBehaviour
 	
 	public Material fireMaterial;
 	
-	public EnemyRController ()
-	{
-	}
-	
 	public virtual void Start ()
 
 

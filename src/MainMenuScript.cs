@@ -12,10 +12,6 @@ public class MainMenuScript : MonoBehaviour
 	public static String playerName;
 
 
-	public MainMenuScript ()
-	{
-	}
-
 	public virtual void OnGUI ()
 	{
 

@@ -10,10 +10,6 @@ public class SEnemyController : MonoBehaviour
 	/// </summary>
 	private int amountToMoveH;
 
-	public SEnemyController ()
-	{
-	}
-
 	public virtual void Start ()
 	{
 		if (Application.loadedLevel == 1) {

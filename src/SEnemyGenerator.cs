@@ -7,10 +7,6 @@ public class SEnemyGenerator : MonoBehaviour
 	public Rigidbody enemyPrefab; // Gameobject to be instantiated.
 	public float delay; // Delay between instantiations.
 
-	public SEnemyGenerator ()
-	{
-	}
-
 	public virtual void Start ()
 	{
 		// Calls the function repeatedly, according to the delay variable!
